@@ -1,0 +1,6 @@
+namespace AXISVM_SectionLibraryExporter.Interfaces;
+
+public interface IApplication
+{
+    Task RunAsync();
+}

@@ -1,0 +1,9 @@
+using AxisVM;
+using AXISVM_SectionLibraryExporter.Models;
+
+namespace AXISVM_SectionLibraryExporter.Interfaces;
+
+public interface ICrossSectionExtractor
+{
+    List<CrossSection> ExtractFromTable(IAxisVMCrossSectionTable table, string tableFileName);
+}

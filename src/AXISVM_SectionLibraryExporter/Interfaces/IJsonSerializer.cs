@@ -1,0 +1,6 @@
+namespace AXISVM_SectionLibraryExporter.Interfaces;
+
+public interface IJsonSerializer
+{
+    string Serialize<T>(T obj);
+}
