@@ -1,5 +1,5 @@
 using AXISVM_SectionLibraryExporter.Interfaces;
-using AXISVM_SectionLibraryExporter.Models.Enums;
+using static AXISVM_SectionLibraryExporter.Models.Enums;
 using AxisVM;
 using Microsoft.Extensions.Logging;
 

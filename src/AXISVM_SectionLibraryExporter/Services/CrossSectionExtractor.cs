@@ -1,7 +1,7 @@
 using AXISVM_SectionLibraryExporter.Models;
 using AxisVM;
 using AXISVM_SectionLibraryExporter.Interfaces;
-using AXISVM_SectionLibraryExporter.Models.Enums;
+using static AXISVM_SectionLibraryExporter.Models.Enums;
 
 namespace AXISVM_SectionLibraryExporter.Services;
 

@@ -1,7 +1,7 @@
 using AxisVM;
 using AXISVM_SectionLibraryExporter.Interfaces;
 using AXISVM_SectionLibraryExporter.Models;
-using AXISVM_SectionLibraryExporter.Models.Enums;
+using static AXISVM_SectionLibraryExporter.Models.Enums;
 using Microsoft.Extensions.Logging;
 
 namespace AXISVM_SectionLibraryExporter.Services
@@ -85,7 +85,7 @@ namespace AXISVM_SectionLibraryExporter.Services
                         axisvmSectionTables,
                         tableNum,
                         localizedNames,
-                        onTableProcessed: (tableName, sectionCount) =>
+                        progressCallback: (tableName, sectionCount) =>
                         {
                             totalExtracted += sectionCount;
                             var progress = (tableNum * 100) / totalTables;
