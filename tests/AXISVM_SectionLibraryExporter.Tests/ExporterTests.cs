@@ -102,6 +102,6 @@ public class ExporterTests : IDisposable
             return extractor.ExtractFromTable(table, tables.get_FileName(i));
         }).Select(cs => cs.ManufacturingProcess);
 
-        Assert.Equal([ManufacturingProcess.Rolled, ManufacturingProcess.Welded, ManufacturingProcess.ColdFormed, ManufacturingProcess.Other], processes);
+        Assert.Equal([ManufacturingProcess.Rolled, ManufacturingProcess.Welded, ManufacturingProcess.HotFormed, ManufacturingProcess.Other], processes);
     }
 }

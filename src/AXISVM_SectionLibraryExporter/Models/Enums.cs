@@ -58,6 +58,8 @@ public class Enums
         Welded,
         [Description("Cold Formed")]
         ColdFormed,
+        [Description("Hot Formed")]
+        HotFormed,
         [Description("Other")]
         Other
     }

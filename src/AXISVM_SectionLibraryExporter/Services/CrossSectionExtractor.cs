@@ -54,7 +54,7 @@ public class CrossSectionExtractor : ICrossSectionExtractor
     {
         ECrossSectionProcess.XC_ROLLED => ManufacturingProcess.Rolled,
         ECrossSectionProcess.XC_SOLDED => ManufacturingProcess.Welded,
-        ECrossSectionProcess.XC_HOTFORMED => ManufacturingProcess.ColdFormed,
+        ECrossSectionProcess.XC_HOTFORMED => ManufacturingProcess.HotFormed,
         _ => ManufacturingProcess.Other
     };
 }
