@@ -122,13 +122,12 @@ namespace AXISVM_SectionLibraryExporter.Services
             var sectionShapeGroups = new List<SectionShapeGroup>();
             foreach (var shapeGroup in groups)
             {
-                var shapeGroupInfo = new SectionShapeGroup
+                sectionShapeGroups.Add(new SectionShapeGroup
                 {
                     Shape = shapeGroup.Key,
                     LocalizedNames = _shapeTranslationService.GetLocalizedShapeNames(shapeGroup.Key),
                     SectionTables = shapeGroup.ToList()
-                };
-                sectionShapeGroups.Add(shapeGroupInfo);
+                });
             }
 
             return sectionShapeGroups;

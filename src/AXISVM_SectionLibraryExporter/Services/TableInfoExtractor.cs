@@ -57,7 +57,7 @@ class TableInfoExtractor : ITableInfoExtractor
 
 
         // Assemble the SectionTable
-        var sectionTable = new SectionTable
+        return new SectionTable
         {
             TableFileName = fileName,
             LocalizedTableNames = localizedNames,
@@ -66,6 +66,5 @@ class TableInfoExtractor : ITableInfoExtractor
             Manufacturer = tables.get_Manufacturer(tableIndex).ToString(),
             CrossSections = crossSections
         };
-        return sectionTable;
     }
 }
